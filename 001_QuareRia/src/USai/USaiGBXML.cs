@@ -1,0 +1,34 @@
+using System;
+
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.DB;
+using QuareRia.USai.Export;
+using static QuareRia.Helpers.JsonHelper;
+using MWinForms = System.Windows.Forms;
+
+namespace QuareRia.USai
+{
+    /// <summary>
+    /// Export gbXML file
+    /// </summary>
+    [Transaction(TransactionMode.Manual)]
+    [Journaling(JournalingMode.NoCommandData)]
+    [Regeneration(RegenerationOption.Manual)]
+    public partial class USaiGBXML : IExternalCommand, IDisposable
+    {
+        /// <summary>
+        /// Nothing to release at present; overrides add their own cleanup when disposing is true.
+        /// </summary>
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+
+        public void Dispose()
+        {
+            // Explicit disposal through the virtual overload; finalization is then unnecessary.
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}
