@@ -10,6 +10,12 @@ namespace QuareRia.USai
     [Regeneration(RegenerationOption.Manual)]
     public partial class LesosaiHome : IExternalCommand, IDisposable
     {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            System.Diagnostics.Process.Start("https://www.lesosai.com");
+            return Result.Succeeded;
+        }
+
         /// <summary>
         /// Override point for releasing resources; currently holds nothing.
         /// </summary>

@@ -16,6 +16,11 @@ namespace QuareRia.USai
     [Regeneration(RegenerationOption.Manual)]
     public partial class USaiConstruction : IExternalCommand, IDisposable
     {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            return EditConstruction(commandData, ref message, BuiltInCategory.OST_Walls);
+        }
+
         /// <summary>
         /// Holds nothing to release yet; derived classes override this to free their resources.
         /// </summary>

@@ -16,6 +16,11 @@ namespace QuareRia.USai
     [Regeneration(RegenerationOption.Manual)]
     public partial class USaiConstruction1 : IExternalCommand, IDisposable
     {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            return EditConstruction(commandData, ref message, BuiltInCategory.OST_Floors);
+        }
+
         /// <summary>
         /// Holds nothing to release yet; a derived class can override this to free its own
         /// resources.

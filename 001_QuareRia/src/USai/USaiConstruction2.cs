@@ -16,6 +16,11 @@ namespace QuareRia.USai
     [Regeneration(RegenerationOption.Manual)]
     public partial class USaiConstruction2 : IExternalCommand, IDisposable
     {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            return EditConstruction(commandData, ref message, BuiltInCategory.OST_Roofs);
+        }
+
         /// <summary>
         /// Empty cleanup hook; disposing is true only when called from Dispose, not a finalizer.
         /// </summary>

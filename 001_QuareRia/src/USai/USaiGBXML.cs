@@ -17,6 +17,19 @@ namespace QuareRia.USai
     [Regeneration(RegenerationOption.Manual)]
     public partial class USaiGBXML : IExternalCommand, IDisposable
     {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            Document doc = commandData.Application.ActiveUIDocument.Document;
+            using (MWinForms.SaveFileDialog dialog = new MWinForms.SaveFileDialog { Filter = "gbXML file (*.xml)|*.xml", FileName = doc.Title + ".xml" })
+            {
+                if (dialog.ShowDialog() != MWinForms.DialogResult.OK)
+                    return Result.Cancelled;
+                GbXml.Write(doc, dialog.FileName);
+                MWinForms.MessageBox.Show("gbXML file written to " + dialog.FileName, "USai");
+            }
+            return Result.Succeeded;
+        }
+
         /// <summary>
         /// Nothing to release at present; overrides add their own cleanup when disposing is true.
         /// </summary>

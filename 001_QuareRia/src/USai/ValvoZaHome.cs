@@ -10,6 +10,12 @@ namespace QuareRia.USai
     [Regeneration(RegenerationOption.Manual)]
     public partial class ValvoZaHome : IExternalCommand, IDisposable
     {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            System.Diagnostics.Process.Start("https://www.valvoza.com");
+            return Result.Succeeded;
+        }
+
         /// <summary>
         /// Override point for cleanup; this class holds nothing to free.
         /// </summary>

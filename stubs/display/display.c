@@ -1,0 +1,13 @@
+/* Stand-in for the Windows display calls (user32 GetDesktopWindow, GetDC, GetWindowDC; gdi32 GetDeviceCaps).
+   Built as libuser32.so and libgdi32.so; LOGPIXELSX (88) answers the DPI in the environment variable LOGPIXELSX, 96 when unset. */
+#include <stdlib.h>
+
+void *GetDesktopWindow( void ) { return (void *)1; }
+void *GetDC( void *hWnd ) { return hWnd; }
+void *GetWindowDC( void *hWnd ) { return hWnd; }
+
+int GetDeviceCaps( void *hdc, int index )
+{
+	const char *dpi = getenv( "LOGPIXELSX" );
+	return index == 88 && dpi != NULL ? atoi( dpi ) : 96;
+}
