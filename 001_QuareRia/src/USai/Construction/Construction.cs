@@ -77,11 +77,12 @@ namespace QuareRia.USai.Construction
             using (Transaction transaction = new Transaction(doc, "USai Construction"))
             {
                 transaction.Start();
+                string json = ToJson(construction), materials = string.Join(", ", construction.Layers.Select(l => l.Material));
                 foreach (ElementType type in types)
                 {
-                    App.GetUSAiConstructionParameter(type).Set(ToJson(construction));
+                    App.GetUSAiConstructionParameter(type).Set(json);
                     App.GetUSAiUValueParameter(type).Set(construction.UValue());
-                    App.GetParameter(type, App.kParameterGuids[App.kUSAIMaterial]).Set(string.Join(", ", construction.Layers.Select(l => l.Material)));
+                    App.GetParameter(type, App.kParameterGuids[App.kUSAIMaterial]).Set(materials);
                 }
                 foreach (Layer layer in construction.Layers)
                     App.GetThermalAsset(layer.Material, doc);
