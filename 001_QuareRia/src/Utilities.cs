@@ -14,6 +14,9 @@ namespace QuareRia
 		[DllImport( "user32.dll" )]
 		private static extern IntPtr GetDC( IntPtr hWnd );
 
+		[DllImport( "user32.dll" )]
+		private static extern int ReleaseDC( IntPtr hWnd, IntPtr hDC );
+
 		[DllImport( "gdi32.dll" )]
 		private static extern int GetDeviceCaps( IntPtr hdc, int index );
 
@@ -63,6 +66,7 @@ namespace QuareRia
 						// Horizontal DPI only, e.g. 144 / 96 gives 1.5.
 						double	dpiScale	= (double)GetDeviceCaps( desktopDc, LOGPIXELSX );
 						Globals.dpiScale	= dpiScale / DPI_BASE;
+						ReleaseDC( desktopWindow, desktopDc );
 					}
 				}
 			}

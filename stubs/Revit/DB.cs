@@ -9,9 +9,9 @@ using Autodesk.Revit.DB.ExtensibleStorage;
 
 namespace Autodesk.Revit.DB
 {
-	public enum BuiltInCategory { OST_Walls = -2000011, OST_Floors = -2000032, OST_Roofs = -2000035, OST_Rooms = -2000160, OST_ProjectInformation = -2003101 }
+	public enum BuiltInCategory { OST_Walls, OST_Floors, OST_Roofs, OST_Rooms, OST_ProjectInformation }
 	public enum TransactionStatus { Uninitialized, Started, RolledBack, Committed }
-	public enum ThermalMaterialType { Undefined, Solid, Gas, Liquid }
+	public enum ThermalMaterialType { Solid }
 
 	public class ElementId
 	{
@@ -93,11 +93,11 @@ namespace Autodesk.Revit.DB
 	public class ExternalDefinitionCreationOptions
 	{
 		public ExternalDefinitionCreationOptions(string name, ForgeTypeId dataType) { Name = name; }
-		public string Name { get; set; }
+		public string Name { get; }
 		public Guid GUID { get; set; } = Guid.NewGuid();
 	}
 
-	/// <summary>A shared-parameter file, kept in memory by file name for the session.</summary>
+	/// <summary>A shared-parameter file, kept in memory for the session.</summary>
 	public class DefinitionFile
 	{
 		internal static readonly Dictionary<string, DefinitionFile> files = new Dictionary<string, DefinitionFile>();
@@ -185,7 +185,7 @@ namespace Autodesk.Revit.DB
 			if (transactions == 0) throw new InvalidOperationException("Attempt to modify the model outside of a transaction.");
 		}
 
-		/// <summary>Model file: one element a line, Category;Name;Type name;Parameter name=value;... (no name: the type's parameters)</summary>
+		/// <summary>Reads a model file in the format that README.md gives.</summary>
 		internal void Load(IEnumerable<string> lines)
 		{
 			Dictionary<string, ElementType> types = new Dictionary<string, ElementType>();
@@ -229,7 +229,7 @@ namespace Autodesk.Revit.DB
 	public class ThermalAsset
 	{
 		public ThermalAsset(string name, ThermalMaterialType type) { Name = name; }
-		public string Name { get; set; }
+		public string Name { get; }
 	}
 
 	public class PropertySetElement : Element

@@ -1,5 +1,4 @@
-// Stand-in for Revit's host program: Revit.exe <file.addin> <model file> [<button name> [<element id>...]]
-// starts the add-in of the manifest, opens the model, runs a ribbon button's command on a selection and prints the outcome.
+// Stand-in for Revit's host program (usage in Main): starts the add-in of the manifest, opens the model, runs a ribbon button's command on a selection and prints the outcome.
 using System;
 using System.IO;
 using System.Linq;

@@ -7,8 +7,8 @@ using Autodesk.Revit.DB.Events;
 
 namespace Autodesk.Revit.Attributes
 {
-	public enum TransactionMode { Manual, ReadOnly }
-	public enum JournalingMode { UsingCommandData, NoCommandData }
+	public enum TransactionMode { Manual }
+	public enum JournalingMode { NoCommandData }
 	public enum RegenerationOption { Manual }
 
 	public class TransactionAttribute : Attribute { public TransactionAttribute(TransactionMode mode) { } }
@@ -50,7 +50,7 @@ namespace Autodesk.Revit.ApplicationServices
 			return DefinitionFile.files[key];
 		}
 
-		/// <summary>Application's: reads a model file; one that does not exist gives a new empty document, raising DocumentCreated instead.</summary>
+		/// <summary>A missing model file gives a new empty document and raises DocumentCreated.</summary>
 		public Document OpenDocumentFile(string modelPathName)
 		{
 			Document document = new Document((Application)this, Path.GetFileNameWithoutExtension(modelPathName));
@@ -121,8 +121,8 @@ namespace Autodesk.Revit.UI
 	{
 		public PushButtonData(string name, string text, string assemblyName, string className) { Name = name; AssemblyName = assemblyName; ClassName = className; }
 		public string Name { get; }
-		public string AssemblyName { get; set; }
-		public string ClassName { get; set; }
+		public string AssemblyName { get; }
+		public string ClassName { get; }
 	}
 
 	public abstract class RibbonItem { }

@@ -16,6 +16,9 @@ namespace QuareRia {
 		[DllImport("user32.dll")]
 		public static extern void* GetWindowDC(HWND__* hWnd);
 
+		[DllImport("user32.dll")]
+		public static extern int ReleaseDC(HWND__* hWnd, void* hDC);
+
 		[DllImport("gdi32.dll")]
 		public static extern int GetDeviceCaps(void* hdc, int index);
 

@@ -63,6 +63,7 @@ namespace QuareRia {
 						// is 144 / 96 = 1.5.
 						int currentLOGPIXELSX = Module1.GetDeviceCaps(hdc, 0x58);
 						Module1.gDPIScale = ((double) currentLOGPIXELSX) / iNominalDPI;
+						Module1.ReleaseDC(Module1.GetDesktopWindow(), hdc);
 					}
 				}
 			}
