@@ -64,8 +64,8 @@ namespace QuareRia
 					if ( desktopDc != IntPtr.Zero )
 					{
 						// Horizontal DPI only, e.g. 144 / 96 gives 1.5.
-						double	dpiScale	= (double)GetDeviceCaps( desktopDc, LOGPIXELSX );
-						Globals.dpiScale	= dpiScale / DPI_BASE;
+						double	dpi	= GetDeviceCaps( desktopDc, LOGPIXELSX );
+						Globals.dpiScale	= dpi / DPI_BASE;
 						ReleaseDC( desktopWindow, desktopDc );
 					}
 				}

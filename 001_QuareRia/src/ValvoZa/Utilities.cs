@@ -10,8 +10,8 @@ namespace ValvoZa
 		{
 			//67AFA8B7-4CB6-47B0-9DE3-F5A1A7609F8D
 			return new Guid( 0x67afa8b7u,
-				(ushort)0x4cb6, (ushort)0x47b0,
-				(byte)0x9d, (byte)0xe3, (byte)0xf5, (byte)0xa1, (byte)0xa7, (byte)0x60, (byte)0x9f, (byte)0x8d );
+				0x4cb6, 0x47b0,
+				0x9d, 0xe3, 0xf5, 0xa1, 0xa7, 0x60, 0x9f, 0x8d );
 		}
 
 		/// <summary>
@@ -22,17 +22,17 @@ namespace ValvoZa
 		{
 			// With no document there is nothing to read, so null is returned.
 			if ( doc == null ) return null;
-			return GetDataDictionary( (Autodesk.Revit.DB.Element)doc.ProjectInformation, saveThis );
+			return GetDataDictionary( doc.ProjectInformation, saveThis );
 		}
 
 		public static IDictionary< string, string > GetDataDictionary( Autodesk.Revit.DB.Document doc )
 		{
-			return GetDataDictionary( doc, (IDictionary< string, string >)null );
+			return GetDataDictionary( doc, null );
 		}
 
 		public static IDictionary< string, string > GetDataDictionary( Autodesk.Revit.DB.Element ele )
 		{
-			return GetDataDictionary( ele, (IDictionary< string, string >)null );
+			return GetDataDictionary( ele, null );
 		}
 
 		public static unsafe int WriteDocumentConfiguration( CCfgReader* cfg, Autodesk.Revit.DB.Document doc  )
@@ -51,7 +51,7 @@ namespace ValvoZa
 
 			// Drawing-level configuration is stored on the ProjectInformation element of the
 			// document.
-			return Utilities.WriteConfigurationToObject( key, data, (Autodesk.Revit.DB.Element)doc.ProjectInformation );
+			return Utilities.WriteConfigurationToObject( key, data, doc.ProjectInformation );
 		}
 
 		public static unsafe int WriteElementConfiguration( CCfgReader* cfg, Autodesk.Revit.DB.Element ele  )

@@ -32,18 +32,15 @@ namespace QuareRia {
         }
 
         public static unsafe BitmapSource GetSmallBitmap(String id) {
-            System.Windows.Media.Imaging.BitmapSource temp = GetSmallBitmap(id, Module1.hInstance);
-            return temp;
+            return GetSmallBitmap(id, Module1.hInstance);
         }
 
         public static unsafe BitmapSource GetLargeBitmap(String id) {
-            System.Windows.Media.Imaging.BitmapSource temp = GetLargeBitmap(id, Module1.hInstance);
-            return temp;
+            return GetLargeBitmap(id, Module1.hInstance);
         }
 
         public static unsafe BitmapSource GetExtraLargeBitmap(String id) {
-            System.Windows.Media.Imaging.BitmapSource temp = GetExtraLargeBitmap(id, Module1.hInstance);
-            return temp;
+            return GetExtraLargeBitmap(id, Module1.hInstance);
         }
         public static unsafe double GetDPIScale()
 		{
@@ -62,7 +59,7 @@ namespace QuareRia {
 						// Horizontal logical pixels per inch of the desktop; at 144 DPI the scale
 						// is 144 / 96 = 1.5.
 						int currentLOGPIXELSX = Module1.GetDeviceCaps(hdc, 0x58);
-						Module1.gDPIScale = ((double) currentLOGPIXELSX) / iNominalDPI;
+						Module1.gDPIScale = currentLOGPIXELSX / iNominalDPI;
 						Module1.ReleaseDC(Module1.GetDesktopWindow(), hdc);
 					}
 				}
@@ -74,7 +71,7 @@ namespace QuareRia {
 		{
 			// The requested size is scaled and truncated, then rounded up to the next standard
 			// icon size; 24 at scale 1.5 gives 36, which becomes 48.
-			int sio = (int) ((double)si * Utilities.GetDPIScale());
+			int sio = (int) (si * Utilities.GetDPIScale());
 			// Sizes above 128 all map to 256, the largest size served.
 			if(sio > 256) sio = 256;
 			else if(sio > 128) sio = 256;
@@ -101,7 +98,7 @@ namespace QuareRia {
 		public static unsafe BitmapSource GetSizedBitmap(String id, int size, nint hInstance)
 		{
 			// Lets callers pass the module handle as a plain integer instead of a typed pointer.
-			return Utilities.GetSizedBitmap(id, size, (HINSTANCE__*)(void*)hInstance);
+			return Utilities.GetSizedBitmap(id, size, (HINSTANCE__*)hInstance);
 		}
 
 		public static unsafe BitmapSource GetSizedBitmap(String id, int size)
